@@ -155,6 +155,7 @@ public class SDKUtil : Singleton<SDKUtil> {
     
     void OnInitFailed() {
         Debug.Log("SDK Init Failed");
+        mUserInitFaield = true;
         OnExit();
     }
 
@@ -414,6 +415,7 @@ public class SDKUtil : Singleton<SDKUtil> {
     }
     
     public void IOSServerLogin(String str) {
+        CheckServer(str);
     }
 
     /// <summary>

@@ -1,0 +1,5 @@
+// The main kinds of cards.
+public enum MainType
+{
+    Equip = 1
+}
