@@ -45,6 +45,8 @@ public class Panel_EquipDetail : IPanel
         this.myItem = item;
         this.mDir = dir;
 
+        // The sections are measured by their shown widgets, so the popup is shown before it is laid out.
+        SetVisible(true);
         SetPosition();
 
         // The buttons are shown or hidden after SetPosition has built the layout and repositioned
@@ -251,9 +253,9 @@ public class Panel_EquipDetail : IPanel
                 mSprites["MPLLine1"].transform.Find("jewelGrid").GetComponent<UIGrid>().Reposition();
                 if (info.MountProp.Count > 1)
                 {
-                    // Moves the gem row down 30 units for each extra stat line so it sits under
-                    // the last one. With one line or fewer it goes to a fixed position instead.
-                    mSprites["MPLLine1"].transform.localPosition -= new Vector3(0f,  (info.MountProp.Count - 1) * 30,0f);
+                    // Puts the gem row 30 units below its fixed position for each extra stat line
+                    // so it sits under the last one, the same on every opening.
+                    mSprites["MPLLine1"].transform.localPosition = new Vector3(33f, -60f - (info.MountProp.Count - 1) * 30, 0f);
                 }
                 else
                 {
@@ -267,7 +269,7 @@ public class Panel_EquipDetail : IPanel
                 mSprites["MPRLine1"].transform.Find("jewelGrid").GetComponent<UIGrid>().Reposition();
                 if (info.MountProp.Count > 1)
                 {
-                    mSprites["MPRLine1"].transform.localPosition -= new Vector3(0f, (info.MountProp.Count - 1) * 30, 0f);
+                    mSprites["MPRLine1"].transform.localPosition = new Vector3(33f, -60f - (info.MountProp.Count - 1) * 30, 0f);
                 }
                 else
                 {
