@@ -776,12 +776,13 @@ public class SDKUtil : Singleton<SDKUtil> {
                 break;
         }
 
-        // Step back to Monday, then subtract the clock part to land on 00:00:00. Milliseconds are
-        // not removed, so BeginTime can carry the leftover fraction of a second.
+        // Step back to Monday, then subtract the clock part, the fraction of a second included, to
+        // land on 00:00:00.
         BeginTime = time.AddDays(addEndTime);
         BeginTime = BeginTime.AddHours(-time.Hour);
         BeginTime = BeginTime.AddMinutes(-time.Minute);
         BeginTime = BeginTime.AddSeconds(-time.Second);
+        BeginTime = BeginTime.AddTicks(-(time.Ticks % TimeSpan.TicksPerSecond));
         
         // Step forward to Sunday, then add the rest of the day to reach 23:59:59. Example: at
         // 14:30:15 it adds 9 hours, 29 minutes and 44 seconds.

@@ -27,6 +27,7 @@ public static class World
         Game.Inited = false;
         Game.ChannelId = "160243";
         Game.UserId = "10001";
+        Game.Guest = false;
         Game.ServerCode = "1";
         Game.Supported = new HashSet<string>(sSupported);
         GameIAP.PayAnswer = 1;
