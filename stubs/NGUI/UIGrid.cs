@@ -10,9 +10,9 @@ public class UIGrid : MonoBehaviour
     public void Reposition()
     {
         int i = 0;
-        foreach (Transform child in transform.GetComponentsInChildren<Transform>(false))
+        foreach (Transform child in transform.children)
         {
-            if (child.parent != transform)
+            if (!child.gameObject.activeSelf)
                 continue;
             int x = maxPerLine > 0 ? i % maxPerLine : i;
             int y = maxPerLine > 0 ? i / maxPerLine : 0;
