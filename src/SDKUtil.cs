@@ -331,7 +331,7 @@ public class SDKUtil : Singleton<SDKUtil> {
 
     /// <summary>
     /// The current server is replaced only when the SDK reports a non-empty server_code. The HK
-    /// fields are set on whatever GetHKServer returns, which can be null.
+    /// fields are set only when GetHKServer knows that code; otherwise no server is current.
     /// </summary>
     public void GetServerInfo() {
         if (mSDKUser == null) {
@@ -349,9 +349,11 @@ public class SDKUtil : Singleton<SDKUtil> {
             ParseServerInfo(res, out serverId, out serverName, out address, out userId);
             if (serverId != string.Empty) {
                 ServerManager.Instance.CurServer = ServerManager.Instance.GetHKServer(serverId);
-                ServerManager.Instance.CurServer.HKName = serverName;
-                ServerManager.Instance.CurServer.HKAddress = address;
-                Debug.Log("hk server " + ServerManager.Instance.CurServer.HKAddress);
+                if (ServerManager.Instance.CurServer != null) {
+                    ServerManager.Instance.CurServer.HKName = serverName;
+                    ServerManager.Instance.CurServer.HKAddress = address;
+                    Debug.Log("hk server " + ServerManager.Instance.CurServer.HKAddress);
+                }
             }
         }
     }
@@ -441,11 +443,9 @@ public class SDKUtil : Singleton<SDKUtil> {
                 Debug.Log("CurServer is null");
             } else {
                 Debug.Log("CurServer is not null " + ServerManager.Instance.CurServer.RealID);
+                ServerManager.Instance.CurServer.HKName = serverName;
+                ServerManager.Instance.CurServer.HKAddress = address;
             }
-            // If GetHKServer does not know the id, CurServer is null at this point and the
-            // assignment throws.
-            ServerManager.Instance.CurServer.HKName = serverName;
-            ServerManager.Instance.CurServer.HKAddress = address;
         } 
         Panel_Login loginUI = UI.GetPanel<Panel_Login>();
         loginUI.UpdateServerIP();
@@ -465,9 +465,9 @@ public class SDKUtil : Singleton<SDKUtil> {
                 Debug.Log("CurServer is null");
             } else {
                 Debug.Log("CurServer is not null " + ServerManager.Instance.CurServer.RealID);
+                ServerManager.Instance.CurServer.HKName = serverName;
+                ServerManager.Instance.CurServer.HKAddress = address;
             }
-            ServerManager.Instance.CurServer.HKName = serverName;
-            ServerManager.Instance.CurServer.HKAddress = address;
         }
         Debug.Log("IOS Change Server Before Panel Login");
         Panel_Login loginUI = UI.GetPanel<Panel_Login>();
@@ -556,9 +556,9 @@ public class SDKUtil : Singleton<SDKUtil> {
                 Debug.Log("CurServer is null");
             } else {
                 Debug.Log("CurServer is not null " + ServerManager.Instance.CurServer.RealID);
+                ServerManager.Instance.CurServer.HKName = serverName;
+                ServerManager.Instance.CurServer.HKAddress = address;
             }
-            ServerManager.Instance.CurServer.HKName = serverName;
-            ServerManager.Instance.CurServer.HKAddress = address;
         } 
         Debug.Log("PLAYER Init Finish " + PLAYER.InitFinish);
         // PLAYER.InitFinish flips here, so only the first server check shows the panel.

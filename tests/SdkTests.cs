@@ -88,7 +88,18 @@ public class SdkTests
         Assert.Equal("Login 10001$hk_android 127.0.0.1:7003", GameServer.Requests.Last());
         sdk.AndroidServerLogin();
         Assert.Equal("Login 10001$hk_android 127.0.0.1:7001", GameServer.Requests.Last());
-        Assert.Throws<NullReferenceException>(() => sdk.IOSChangeServer("{\"server_code\":\"9\"}"));
+
+        // A server code the Server table does not know leaves no server and shows the login panel.
+        sdk.IOSChangeServer("{\"server_code\":\"9\",\"server_name\":\"Server 9\"}");
+        Assert.Null(ServerManager.Instance.CurServer);
+        Assert.Equal("", World.Text(login, "Server"));
+        Game.ServerCode = "9";
+        sdk.AndroidChangeServer("{}");
+        login.SetVisible(false);
+        sdk.CheckServer("{\"server_code\":\"9\"}");
+        sdk.AndroidServerLogin();
+        Assert.True(login.gameObject.activeSelf);
+        Assert.Equal(2, GameServer.Requests.Count(r => r.StartsWith("Login")));
     }
 
     [Fact]

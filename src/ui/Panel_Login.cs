@@ -19,8 +19,14 @@ namespace ui
             mServer.text = server == null ? string.Empty : server.HKName + " " + server.HKAddress;
         }
 
+        // With no known server the panel stays up for the player to choose one.
         public void ContinueGame()
         {
+            if (ServerManager.Instance.CurServer == null)
+            {
+                SetVisible(true);
+                return;
+            }
             GAME_REQ.Request_Login(CFG.last_logined_id, ServerManager.Instance.CurServer.HKAddress);
         }
     }
