@@ -32,8 +32,8 @@ public class Panel_EquipDetail : IPanel
     List<GameObject> baptizeGoListL = new List<GameObject>();
     List<GameObject> baptizeGoListR = new List<GameObject>();
 
-    List<GameObject> starsL = new List<GameObject>();
-    List<GameObject> starsR = new List<GameObject>();
+    List<GameObject> tierStarEffects = new List<GameObject>();
+    List<GameObject> lowerStarEffects = new List<GameObject>();
 
     public void Init(ListItem_ItemNew item, Vector2 dir, bool showBtns = true, bool isOthers = false)
     {
@@ -157,8 +157,8 @@ public class Panel_EquipDetail : IPanel
             side = "R";
 
         //基础信息
-        string star = (info.RefineLevel <= 0) ? string.Empty : " +" + info.RefineLevel;
-        mLabels["Name" + side].text = info.Name + star;
+        string refine = (info.RefineLevel <= 0) ? string.Empty : " +" + info.RefineLevel;
+        mLabels["Name" + side].text = info.Name + refine;
         mLabels["Score" + side].text = TEXT.LABEL("Score") + info.PowerScore;
         mLabels["Level"+side].text = "Lv" + info.levelLimit.ToString();
         // Shown in red when the level requirement is above the current player's level.
@@ -358,8 +358,8 @@ public class Panel_EquipDetail : IPanel
 
     void SetPosition()
     {
-        List<ulong> recommondList = PLAYER.GetRecommendList();
-        bool recommend = recommondList.Contains(myItem.CardInfo.uid);
+        List<ulong> recommendList = PLAYER.GetRecommendList();
+        bool recommend = recommendList.Contains(myItem.CardInfo.uid);
 
         //set position
         Vector3 startPos = transform.localPosition;
@@ -527,19 +527,19 @@ public class Panel_EquipDetail : IPanel
                 // Child 0 is the template line, and it is reused for the first entry. Copies are
                 // recorded for each side so Close can destroy them, which leaves only the
                 // template.
-                Transform heroPropsItem = parent.GetChild(0);
+                Transform propTemplate = parent.GetChild(0);
                 if (index == 0)
                 {
-                    heroPropsItem.GetComponent<UILabel>().text = pair.Value.CName + " : " + pair.Value.Num + star;
+                    propTemplate.GetComponent<UILabel>().text = pair.Value.CName + " : " + pair.Value.Num + star;
                 }
                 else
                 {
-                    GameObject propItem = GameObject.Instantiate(heroPropsItem.gameObject) as GameObject;
+                    GameObject propItem = GameObject.Instantiate(propTemplate.gameObject) as GameObject;
                     propItem.transform.parent = parent;
                     propItem.transform.localScale = Vector3.one;
                     // Each extra stat line is a copy of the first, placed one label height lower.
                     // Example: with a label height of 24, index 2 sits 48 below the template.
-                    propItem.transform.localPosition = heroPropsItem.localPosition - Vector3.up * index * heroPropsItem.GetComponent<UILabel>().height;
+                    propItem.transform.localPosition = propTemplate.localPosition - Vector3.up * index * propTemplate.GetComponent<UILabel>().height;
                     propItem.GetComponent<UILabel>().text = pair.Value.CName + " : " + pair.Value.Num + star;
                     if (leftMode)
                     {
@@ -605,35 +605,35 @@ public class Panel_EquipDetail : IPanel
     void SetStar(Transform tran, int starCnt)
     {
         int i = 0;
-        // Every 8 stars move up one colour tier. Example: starCnt 19 gives q = 2 and y = 3, so the
-        // first 3 stars use tier 2 and the remaining stars use tier 1.
-        int q = starCnt /8;
-        int y = starCnt % 8;
-        string str = GetStarColor(q);
-        // For q = 0 this asks for tier -1, which falls to the default in GetStarColor.
-        string str2 = GetStarColor(q-1);
-        for (; i < y; i++)
+        // Every 8 stars move up one colour tier. Example: starCnt 19 gives tier = 2 and
+        // tierStars = 3, so the first 3 stars use tier 2 and the remaining stars use tier 1.
+        int tier = starCnt /8;
+        int tierStars = starCnt % 8;
+        string tierColor = GetStarColor(tier);
+        // For tier = 0 this asks for tier -1, which falls to the default in GetStarColor.
+        string lowerColor = GetStarColor(tier-1);
+        for (; i < tierStars; i++)
 
         {
 
 
-            tran.GetChild(i).GetComponent<UISprite>().spriteName = str;
-            if (str != "star_black" && str != "star_white")
+            tran.GetChild(i).GetComponent<UISprite>().spriteName = tierColor;
+            if (tierColor != "star_black" && tierColor != "star_white")
             {
                 GameObject effect = OBJ.CreateObject("Effect/UI/effect/UI_effect/baoshi_loop_tip", tran.GetChild(i));
-                starsL.Add(effect);
+                tierStarEffects.Add(effect);
             }
         }
 
         for (; i <tran.childCount; i++)
       
         {
-            tran.GetChild(i).GetComponent<UISprite>().spriteName = str2;
+            tran.GetChild(i).GetComponent<UISprite>().spriteName = lowerColor;
 
-            if (str2 != "star_black" && str2 != "star_white")
+            if (lowerColor != "star_black" && lowerColor != "star_white")
             {
                 GameObject effect = OBJ.CreateObject("Effect/UI/effect/UI_effect/baoshi_loop_tip", tran.GetChild(i));
-                starsR.Add(effect);
+                lowerStarEffects.Add(effect);
             }
         }
     }
@@ -693,10 +693,10 @@ public class Panel_EquipDetail : IPanel
         Panel_PackageNew package = UI.GetPanel<Panel_PackageNew>();
         package.transform.localPosition = new Vector3(0f, 10000f, 0f);
 
-        Panel_ItemOperation pfInfo = UI.GetPanel<Panel_ItemOperation>();
-        List<Share.CardInfo> startComBineList = PLAYER.DecomposableList();
-        pfInfo.Init(Panel_ItemOperation.OptType.Decompose, startComBineList, myItem.mCardInfo);
-        pfInfo.SetVisible(true);
+        Panel_ItemOperation itemOperation = UI.GetPanel<Panel_ItemOperation>();
+        List<Share.CardInfo> decomposableList = PLAYER.DecomposableList();
+        itemOperation.Init(Panel_ItemOperation.OptType.Decompose, decomposableList, myItem.mCardInfo);
+        itemOperation.SetVisible(true);
         Close();
     }
     void OnEquipRefine(GameObject go)
@@ -709,9 +709,9 @@ public class Panel_EquipDetail : IPanel
 
         SOUND.PlaySound(SOUND_PATH.BtnClick2);
 
-        Panel_EquipOperation per = UI.GetPanel<Panel_EquipOperation>();
-        per.EnterFromEquipDetail(myItem.mCardInfo.uid);
-        per.SetVisible(true);
+        Panel_EquipOperation equipOperation = UI.GetPanel<Panel_EquipOperation>();
+        equipOperation.EnterFromEquipDetail(myItem.mCardInfo.uid);
+        equipOperation.SetVisible(true);
         // Hidden before Close runs, which hides it again and also resets all the generated layout.
         SetVisible(false);
         Panel_PackageNew package = UI.GetPanel<Panel_PackageNew>();
@@ -890,11 +890,11 @@ public class Panel_EquipDetail : IPanel
         {
             Destroy(go);
         }
-        foreach (GameObject go in starsL)
+        foreach (GameObject go in tierStarEffects)
         {
             Destroy(go);
         }
-        foreach (GameObject go in starsR)
+        foreach (GameObject go in lowerStarEffects)
         {
             Destroy(go);
         }
@@ -906,8 +906,8 @@ public class Panel_EquipDetail : IPanel
         jewelGoListR.Clear();
         baptizeGoListL.Clear();
         baptizeGoListR.Clear();
-        starsL.Clear();
-        starsR.Clear();
+        tierStarEffects.Clear();
+        lowerStarEffects.Clear();
         SetVisible(false);
     }
 
