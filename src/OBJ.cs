@@ -5,7 +5,7 @@ public static class OBJ
 {
     public static GameObject CreateObject(string path, Transform parent)
     {
-        GameObject go = Object.Instantiate(Resources.Load<GameObject>(path)) as GameObject;
+        GameObject go = Object.Instantiate(Resources.Load<GameObject>(path));
         go.transform.parent = parent;
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one;

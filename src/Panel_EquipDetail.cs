@@ -74,7 +74,7 @@ public class Panel_EquipDetail : IPanel
 
         for (int i = 0; i < jewelList.Count; i++)
         {
-            GameObject go = Instantiate(jewelItem.gameObject) as GameObject;
+            GameObject go = Instantiate(jewelItem.gameObject);
             go.SetActive(true);
             go.transform.parent = parent.Find("jewelGrid");
             go.transform.localPosition = Vector3.zero;
@@ -108,7 +108,7 @@ public class Panel_EquipDetail : IPanel
         // An empty list still creates one placeholder mark so the section is never empty.
         if (baptizeList.Count == 0)
         {
-            GameObject go = Instantiate(baptizeItem.gameObject) as GameObject;
+            GameObject go = Instantiate(baptizeItem.gameObject);
             go.SetActive(true);
             go.transform.parent = parent.Find("baptizeGrid");
             go.transform.localPosition = Vector3.zero;
@@ -120,7 +120,7 @@ public class Panel_EquipDetail : IPanel
         {
             for (int i = 0; i < baptizeList.Count; i++)
             {
-                GameObject go = Instantiate(baptizeItem.gameObject) as GameObject;
+                GameObject go = Instantiate(baptizeItem.gameObject);
                 go.SetActive(true);
                 go.transform.parent = parent.Find("baptizeGrid");
                 go.transform.localPosition = Vector3.zero;
@@ -534,7 +534,7 @@ public class Panel_EquipDetail : IPanel
                 }
                 else
                 {
-                    GameObject propItem = GameObject.Instantiate(propTemplate.gameObject) as GameObject;
+                    GameObject propItem = GameObject.Instantiate(propTemplate.gameObject);
                     propItem.transform.parent = parent;
                     propItem.transform.localScale = Vector3.one;
                     // Each extra stat line is a copy of the first, placed one label height lower.

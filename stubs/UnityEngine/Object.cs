@@ -7,12 +7,12 @@ namespace UnityEngine
 
         public virtual string name { get; set; }
 
-        public static Object Instantiate(Object original)
+        public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject copy = ((GameObject)original).Copy(null);
+            GameObject copy = ((GameObject)(Object)original).Copy(null);
             copy.name = original.name + "(Clone)";
             copy.Wake();
-            return copy;
+            return (T)(Object)copy;
         }
 
         public static void Destroy(Object obj)
