@@ -21,7 +21,7 @@ public class SDKUtil : Singleton<SDKUtil> {
     
     private GameUser mSDKUser = null;
     private GameAdTracking mAdTracking = null;
-    private bool mUserInitFaield = false;
+    private bool mUserInitFailed = false;
     private String mCurChannelID = string.Empty;
     private String mToken = string.Empty;
     private DataList mChannelList = null;
@@ -55,7 +55,7 @@ public class SDKUtil : Singleton<SDKUtil> {
 
     public bool UserFailed {
         get {
-            return mUserInitFaield;
+            return mUserInitFailed;
         }
     }
     
@@ -131,7 +131,7 @@ public class SDKUtil : Singleton<SDKUtil> {
         return false;
     }
 
-    void OnInitSuccuess() {
+    void OnInitSuccess() {
         Debug.Log("SDK Init Success");
         ShowToolBar(ToolBarPlace.BOTTOM_RIGHT);
         GetAnnouncementInfo();
@@ -155,7 +155,7 @@ public class SDKUtil : Singleton<SDKUtil> {
     
     void OnInitFailed() {
         Debug.Log("SDK Init Failed");
-        mUserInitFaield = true;
+        mUserInitFailed = true;
         OnExit();
     }
 
@@ -200,7 +200,7 @@ public class SDKUtil : Singleton<SDKUtil> {
     }
 
     /// <summary>
-    /// This is shared by OnInitSuccuess and OnHKInitSuccess, which both pass BOTTOM_RIGHT.
+    /// This is shared by OnInitSuccess and OnHKInitSuccess, which both pass BOTTOM_RIGHT.
     /// </summary>
     void ShowToolBar(ToolBarPlace align) {
         if (mSDKUser.isFunctionSupported("showToolBar")) {
@@ -657,8 +657,7 @@ public class SDKUtil : Singleton<SDKUtil> {
             // This code asks whether a share reward may be requested. Only the first share of a
             // week gets through FBRedEvent.
             case 50005:
-                bool flag = FBRedEvent();
-                if (flag) {
+                if (FBRedEvent()) {
                     GAME_REQ.Request_FBShare();
                 }
                 break;
@@ -738,47 +737,45 @@ public class SDKUtil : Singleton<SDKUtil> {
         DateTime time = Singleton<RefreshTimer>.inst.GetSyncTime();
         // DateTime.Parse uses the current culture, so LastFBTime must be written in a format that
         // culture reads back, as the default DateTime.MaxValue.ToString() is.
-        DateTime dataTime = DateTime.Parse(LastFBTime);
+        DateTime lastShareTime = DateTime.Parse(LastFBTime);
         DateTime EndTime = DateTime.MaxValue;
         DateTime BeginTime = DateTime.MaxValue;
-        int addEndTime = 0;
         int addBeginTime = 0;
-        // The values are named the wrong way round: addEndTime is the day offset back to Monday
-        // and feeds BeginTime, and addBeginTime is the offset forward to Sunday and feeds EndTime.
+        int addEndTime = 0;
         switch(time.DayOfWeek) {
             case System.DayOfWeek.Monday: 
-                addEndTime = 0;
-                addBeginTime = 6;
+                addBeginTime = 0;
+                addEndTime = 6;
                 break;
             case System.DayOfWeek.Friday:  
-                addEndTime = -4;
-                addBeginTime = 2;
+                addBeginTime = -4;
+                addEndTime = 2;
                 break;
             case System.DayOfWeek.Saturday: 
-                addEndTime = -5;
-                addBeginTime = 1;
+                addBeginTime = -5;
+                addEndTime = 1;
                 break;
             case System.DayOfWeek.Sunday: 
-                addEndTime = -6;
-                addBeginTime = 0; 
+                addBeginTime = -6;
+                addEndTime = 0; 
                 break;
             case System.DayOfWeek.Thursday: 
-                addEndTime = -3;
-                addBeginTime = 3;
+                addBeginTime = -3;
+                addEndTime = 3;
                 break;
             case System.DayOfWeek.Tuesday: 
-                addEndTime = -1;
-                addBeginTime = 5; 
+                addBeginTime = -1;
+                addEndTime = 5; 
                 break;
             case System.DayOfWeek.Wednesday: 
-                addEndTime = -2;
-                addBeginTime = 4;
+                addBeginTime = -2;
+                addEndTime = 4;
                 break;
         }
 
         // Step back to Monday, then subtract the clock part, the fraction of a second included, to
         // land on 00:00:00.
-        BeginTime = time.AddDays(addEndTime);
+        BeginTime = time.AddDays(addBeginTime);
         BeginTime = BeginTime.AddHours(-time.Hour);
         BeginTime = BeginTime.AddMinutes(-time.Minute);
         BeginTime = BeginTime.AddSeconds(-time.Second);
@@ -786,14 +783,14 @@ public class SDKUtil : Singleton<SDKUtil> {
         
         // Step forward to Sunday, then add the rest of the day to reach 23:59:59. Example: at
         // 14:30:15 it adds 9 hours, 29 minutes and 44 seconds.
-        EndTime = time.AddDays(addBeginTime);
+        EndTime = time.AddDays(addEndTime);
         EndTime = EndTime.AddHours(24 - time.Hour - 1);
         EndTime = EndTime.AddMinutes(60 - time.Minute - 1);
         EndTime = EndTime.AddSeconds(60 - time.Second - 1);
      
         // Both bounds are inclusive, so a share exactly at BeginTime or EndTime counts as this
         // week.
-        if (dataTime > EndTime || dataTime < BeginTime) {
+        if (lastShareTime > EndTime || lastShareTime < BeginTime) {
             return true;
         }
 
@@ -916,8 +913,7 @@ public class SDKUtil : Singleton<SDKUtil> {
     }
     
     public string GetOrderId() {
-        String str = mSDKIAP.getOrderId(string.Empty);
-        return str;
+        return mSDKIAP.getOrderId(string.Empty);
     }
 
     public void ResetPayState() {
